@@ -1,0 +1,128 @@
+using UnityEngine;
+
+public class NailPolishAndPattern : MonoBehaviour 
+{
+	public GameObject[] MainNail;
+	public GameObject[] MainPattern;
+	public Sprite[] NailPolishs;
+	public Sprite[] Patterns;
+
+	public  static NailPolishAndPattern instance;
+
+	public GameObject[] SmallNail;
+	public GameObject[] SmallPattern;
+
+	public GameObject[] ObjForAlphaChange;
+	public int count;
+
+	public GameObject Next;
+	public GameObject TattooIcon;
+	public GameObject ChappalIcon;
+	void Start () {
+		count =0;
+		instance = this;
+		foreach (var item in SmallPattern) {
+			item.SetActive(true);
+		}
+		foreach (var item in SmallNail) {
+			item.SetActive(true);
+		}
+	}
+
+	void OnEnable(){
+		SmallNail[0].GetComponent<SpriteRenderer>().sprite =null;
+		SmallNail[1].GetComponent<SpriteRenderer>().sprite = null;
+	}
+	/// <summary>
+	/// CurrentNail in PlayerPrefs must hold an index string; nails 0 to 2 map to small preview 0,
+	/// higher ones to preview 1.
+	/// </summary>
+	public void NailPolish(int name)
+	{
+
+	
+		// This local count hides the field count, which tracks how many paints have been made.
+		int count = int.Parse(PlayerPrefs.GetString("CurrentNail"));
+		int i;
+		
+		if(count<=2){
+		 	i =0;
+		}else{
+		 	i = 1;
+		}
+	
+		
+
+		MainNail[count].GetComponent<SpriteRenderer>().sprite = NailPolishs[name];
+		SmallNail[i].GetComponent<SpriteRenderer>().sprite = NailPolishs[name];
+
+		// Polish and pattern shut each other out on a nail: this one hides the pattern.
+		MainPattern[count].SetActive(false);
+		SmallPattern[i].SetActive(false);
+
+		MainNail[count].SetActive(true);
+		SmallNail[i].SetActive(true);
+
+		MainNail[count].GetComponent<NailsRePOsitionAfterCut>().enabled = true;
+
+		CountTotal();
+	}
+
+
+	public void  InitializeSmallnails(Sprite sprt1 ,Sprite sprt2 ,string name)
+	{
+		int count = int.Parse(name);
+		int i;
+		if(count<=2){
+			i =0;
+		}else{
+			i = 1;
+		}
+		SmallNail[i].GetComponent<SpriteRenderer>().sprite = sprt1;
+		SmallPattern[i].GetComponent<SpriteRenderer>().sprite = sprt2;
+		SmallNail[i].SetActive(true);
+		SmallPattern[i].SetActive(true);
+
+	}
+
+	public void NailPattern(int name)
+	{
+		int count = int.Parse(PlayerPrefs.GetString("CurrentNail"));
+		int i;
+		if(count<=2){
+			i =0;
+		}else{
+			i = 1;
+		}
+
+		MainPattern[count].GetComponent<SpriteRenderer>().sprite =  Patterns[name];
+		SmallPattern[i].GetComponent<SpriteRenderer>().sprite = Patterns[name];
+
+		MainNail[count].SetActive(false);
+		SmallNail[i].SetActive(false);
+
+		MainPattern[count].SetActive(true);
+		SmallPattern[i].SetActive(true);
+		CountTotal();
+	}
+
+	/// <summary>
+	/// Next appears after the second paint or pattern, whichever nails they were applied to.
+	/// </summary>
+	void CountTotal()
+	{
+		count++;
+		if(count>=2)
+		{
+			Next.SetActive(true);
+			Next.GetComponent<Touch>().ObjectsToEnable[0] = TattooIcon;
+			Next.GetComponent<Touch>().ObjectsToEnable[1] = ChappalIcon;
+			Next.GetComponent<Touch>().ObjectsToEnable[2] = MainNail[1].transform.parent.gameObject ;
+
+			Next.GetComponent<Touch>().ObjectsToDisable[1] = ObjForAlphaChange[0];
+			Next.GetComponent<Touch>().ObjectsToDisable[0] = ObjForAlphaChange[1] ;
+			Next.GetComponent<Touch>().ObjectsToDisable[2] = SmallNail[1].transform.parent.gameObject.transform.parent.gameObject ;
+		}
+
+	}
+}
