@@ -12,6 +12,7 @@ public class ContinueMenuScript : MonoBehaviour
 
     GameObject admobManager;
     AdmobManager admobManagerScript;
+    Vector3 progressbarScale;
 
     // Use this for initialization
 	void Start ()
@@ -20,6 +21,7 @@ public class ContinueMenuScript : MonoBehaviour
         admobManager = GameObject.FindGameObjectWithTag("AdmobManager");
         // This needs an object tagged AdmobManager in the scene. Without one, this line throws.
         admobManagerScript = admobManager.GetComponent<AdmobManager>();
+        progressbarScale = Progressbar.transform.localScale;
 
         // Show the admob Interstitial
         admobManagerScript.ShowInterstitial();
@@ -72,6 +74,18 @@ public class ContinueMenuScript : MonoBehaviour
 
     void StartTween()
     {
+        StartCoroutine(Tween());
+    }
+
+    // Grows the progress bar, a step each frame, from empty to its width over the ten seconds of WaitFor
+    IEnumerator Tween()
+    {
+        for(float time = 0; time < 10; time += Time.deltaTime)
+        {
+            Progressbar.transform.localScale = new Vector3(progressbarScale.x * time / 10, progressbarScale.y, progressbarScale.z);
+            yield return null;
+        }
+        Progressbar.transform.localScale = progressbarScale;
     }
 
     /// <summary>

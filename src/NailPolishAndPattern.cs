@@ -69,6 +69,17 @@ public class NailPolishAndPattern : MonoBehaviour
 	}
 
 
+	/// <summary>
+	/// StarTouch sends this with the star's name, which is the index of its nail: that nail becomes
+	/// the current one and the preview shows its polish and pattern.
+	/// </summary>
+	void TouchedOnStar(string name)
+	{
+		PlayerPrefs.SetString("CurrentNail", name);
+		int count = int.Parse(name);
+		InitializeSmallnails(MainNail[count].GetComponent<SpriteRenderer>().sprite, MainPattern[count].GetComponent<SpriteRenderer>().sprite, name);
+	}
+
 	public void  InitializeSmallnails(Sprite sprt1 ,Sprite sprt2 ,string name)
 	{
 		int count = int.Parse(name);

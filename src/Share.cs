@@ -24,8 +24,7 @@ public class Share : MonoBehaviour {
 		// Reading pixels must wait for end of frame, so the hidden UI is absent from the capture.
 		yield return new WaitForEndOfFrame();
 
-		// The texture matches the screen size; it is encoded to PNG even though the intent
-		// declares image/jpeg.
+		// The texture matches the screen size; it is encoded to PNG, the type the intent declares.
 		var screenTexture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
 		screenTexture.ReadPixels(new Rect(0f, 0f, Screen.width, Screen.height), 0, 0);
 		screenTexture.Apply();
@@ -51,7 +50,7 @@ public class Share : MonoBehaviour {
 			AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
 			AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + destination);
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
-			intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+			intentObject.Call<AndroidJavaObject>("setType", "image/png");
 			AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 			currentActivity.Call("startActivity", intentObject);

@@ -11,9 +11,8 @@ public class SoundManager : MonoBehaviour
 		// Persists across scenes so the music keeps going; a copy is created every time this scene
 		// reloads.
 		DontDestroyOnLoad(gameObject);
-		// Reads OnOffToggleFootSpa but writes OnOffToggle, so a saved choice is not read back
-		// here.
-		OnOffToggle = PlayerPrefs.GetString("OnOffToggleFootSpa");
+		// Reads back the choice that OnMouseDown saves.
+		OnOffToggle = PlayerPrefs.GetString("OnOffToggle");
 		Debug.Log(""+OnOffToggle);
 		// An empty or missing value counts as on; playback starts after 4 s.
 		if(OnOffToggle !="Off"){
