@@ -195,7 +195,7 @@ namespace UnityEngine
 		// Runs to the first yield at once, as Unity does.
 		public void StartCoroutine(IEnumerator routine) => Step(new Routine { steps = routine });
 
-		void Step(Routine r, bool invoke = false)
+		void Step(Routine r)
 		{
 			routines.Remove(r);
 			try
