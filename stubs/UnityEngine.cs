@@ -224,8 +224,7 @@ namespace UnityEngine
 
 		public void InvokeRepeating(string method, float time, float repeatRate)
 		{
-			StartCoroutine(Repeat(method, time, repeatRate));
-			routines[routines.Count - 1].invoke = true;
+			Step(new Routine { steps = Repeat(method, time, repeatRate), invoke = true });
 		}
 
 		IEnumerator Repeat(string method, float time, float repeatRate)
