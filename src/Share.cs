@@ -30,6 +30,7 @@ public class Share : MonoBehaviour {
 		screenTexture.Apply();
 
 		byte[] dataToSave = screenTexture.EncodeToPNG();
+		Destroy(screenTexture);
 
 		foreach(GameObject obj in ObjectsToDisable){
 			obj.SetActive(true);

@@ -199,6 +199,10 @@ public class JobTests : GameTest
 		Run("click SoundManager");
 		Assert.False(Get<AudioSource>("SoundManager").isPlaying);
 		Assert.Equal("SoundOff", Sprite("SoundManager"));
+		Scene.Build();
+		Run("wait 5");
+		Assert.False(Get<AudioSource>("SoundManager").isPlaying);
+		Assert.Equal("SoundOff", Sprite("SoundManager"));
 	}
 
 	[Fact]
