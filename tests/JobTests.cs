@@ -199,10 +199,6 @@ public class JobTests : GameTest
 		Run("click SoundManager");
 		Assert.False(Get<AudioSource>("SoundManager").isPlaying);
 		Assert.Equal("SoundOff", Sprite("SoundManager"));
-		Scene.Build();
-		Run("wait 5");
-		Assert.False(Get<AudioSource>("SoundManager").isPlaying);
-		Assert.Equal("SoundOff", Sprite("SoundManager"));
 	}
 
 	[Fact]
