@@ -39,7 +39,7 @@ public class ContinueMenuScript : MonoBehaviour
     public void StartCountDown()
     {
         // Start a progressbar Animation
-        Progressbar.gameObject.SetActive(true);
+        Progressbar.SetActive(true);
         StartTween();
 
         // Start a cunter before the buttons appear
@@ -95,7 +95,7 @@ public class ContinueMenuScript : MonoBehaviour
     void OnDisable()
     {
         // Disable the progressbar
-        Progressbar.gameObject.SetActive(false);
+        Progressbar.SetActive(false);
     }
 
     // Hide the menu buttons after clicking on UI Buttons

@@ -132,7 +132,7 @@ public class NailPolishAndPattern : MonoBehaviour
 
 			Next.GetComponent<Touch>().ObjectsToDisable[1] = ObjForAlphaChange[0];
 			Next.GetComponent<Touch>().ObjectsToDisable[0] = ObjForAlphaChange[1] ;
-			Next.GetComponent<Touch>().ObjectsToDisable[2] = SmallNail[1].transform.parent.gameObject.transform.parent.gameObject ;
+			Next.GetComponent<Touch>().ObjectsToDisable[2] = SmallNail[1].transform.parent.parent.gameObject ;
 		}
 
 	}

@@ -15,9 +15,9 @@ public class NailsRePOsitionAfterCut : MonoBehaviour
 	/// enabling it again does not repeat this.
 	/// </summary>
 	void Start () {
-		Nail.gameObject.transform.localPosition = Pos;
-		Nail.gameObject.transform.eulerAngles = Rot;
-		Nail.gameObject.transform.localScale = Scale;
+		Nail.transform.localPosition = Pos;
+		Nail.transform.eulerAngles = Rot;
+		Nail.transform.localScale = Scale;
 
 	}
 	
