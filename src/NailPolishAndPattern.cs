@@ -37,15 +37,14 @@ public class NailPolishAndPattern : MonoBehaviour
 	/// CurrentNail in PlayerPrefs must hold an index string; nails 0 to 2 map to small preview 0,
 	/// higher ones to preview 1.
 	/// </summary>
-	public void NailPolish(int name)
+	public void NailPolish(int index)
 	{
 
 	
-		// This local count hides the field count, which tracks how many paints have been made.
-		int count = int.Parse(PlayerPrefs.GetString("CurrentNail"));
+		int nail = int.Parse(PlayerPrefs.GetString("CurrentNail"));
 		int i;
 		
-		if(count<=2){
+		if(nail<=2){
 		 	i =0;
 		}else{
 		 	i = 1;
@@ -53,17 +52,17 @@ public class NailPolishAndPattern : MonoBehaviour
 	
 		
 
-		MainNail[count].GetComponent<SpriteRenderer>().sprite = NailPolishs[name];
-		SmallNail[i].GetComponent<SpriteRenderer>().sprite = NailPolishs[name];
+		MainNail[nail].GetComponent<SpriteRenderer>().sprite = NailPolishs[index];
+		SmallNail[i].GetComponent<SpriteRenderer>().sprite = NailPolishs[index];
 
 		// Polish and pattern shut each other out on a nail: this one hides the pattern.
-		MainPattern[count].SetActive(false);
+		MainPattern[nail].SetActive(false);
 		SmallPattern[i].SetActive(false);
 
-		MainNail[count].SetActive(true);
+		MainNail[nail].SetActive(true);
 		SmallNail[i].SetActive(true);
 
-		MainNail[count].GetComponent<NailsRePOsitionAfterCut>().enabled = true;
+		MainNail[nail].GetComponent<NailsRePOsitionAfterCut>().enabled = true;
 
 		CountTotal();
 	}
@@ -76,43 +75,43 @@ public class NailPolishAndPattern : MonoBehaviour
 	void TouchedOnStar(string name)
 	{
 		PlayerPrefs.SetString("CurrentNail", name);
-		int count = int.Parse(name);
-		InitializeSmallnails(MainNail[count].GetComponent<SpriteRenderer>().sprite, MainPattern[count].GetComponent<SpriteRenderer>().sprite, name);
+		int nail = int.Parse(name);
+		InitializeSmallnails(MainNail[nail].GetComponent<SpriteRenderer>().sprite, MainPattern[nail].GetComponent<SpriteRenderer>().sprite, name);
 	}
 
-	public void  InitializeSmallnails(Sprite sprt1 ,Sprite sprt2 ,string name)
+	public void  InitializeSmallnails(Sprite polish ,Sprite pattern ,string name)
 	{
-		int count = int.Parse(name);
+		int nail = int.Parse(name);
 		int i;
-		if(count<=2){
+		if(nail<=2){
 			i =0;
 		}else{
 			i = 1;
 		}
-		SmallNail[i].GetComponent<SpriteRenderer>().sprite = sprt1;
-		SmallPattern[i].GetComponent<SpriteRenderer>().sprite = sprt2;
+		SmallNail[i].GetComponent<SpriteRenderer>().sprite = polish;
+		SmallPattern[i].GetComponent<SpriteRenderer>().sprite = pattern;
 		SmallNail[i].SetActive(true);
 		SmallPattern[i].SetActive(true);
 
 	}
 
-	public void NailPattern(int name)
+	public void NailPattern(int index)
 	{
-		int count = int.Parse(PlayerPrefs.GetString("CurrentNail"));
+		int nail = int.Parse(PlayerPrefs.GetString("CurrentNail"));
 		int i;
-		if(count<=2){
+		if(nail<=2){
 			i =0;
 		}else{
 			i = 1;
 		}
 
-		MainPattern[count].GetComponent<SpriteRenderer>().sprite =  Patterns[name];
-		SmallPattern[i].GetComponent<SpriteRenderer>().sprite = Patterns[name];
+		MainPattern[nail].GetComponent<SpriteRenderer>().sprite =  Patterns[index];
+		SmallPattern[i].GetComponent<SpriteRenderer>().sprite = Patterns[index];
 
-		MainNail[count].SetActive(false);
+		MainNail[nail].SetActive(false);
 		SmallNail[i].SetActive(false);
 
-		MainPattern[count].SetActive(true);
+		MainPattern[nail].SetActive(true);
 		SmallPattern[i].SetActive(true);
 		CountTotal();
 	}
