@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test a job of the design's list, through the scene as the start joins it.
+// One test for each of the game's jobs, through the scene as the start builds it.
 public class JobTests : GameTest
 {
 	[Fact]
